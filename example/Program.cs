@@ -87,7 +87,7 @@ namespace MELDEMEX.Localization.Example
 			var localizer = new AppLocalization(logger, provider);
 			localizer.LanguageChanged += (sender, e) => Console.WriteLine($"   LanguageChanged: {localizer.CurrentCulture}");
 			Console.WriteLine($"3. Localizer: current {localizer.CurrentCulture}, GREETING -> {localizer.GetValue("GREETING")}, fr GREETING -> {localizer.GetValue(new CultureInfo("fr"), "GREETING")}");
-			Console.WriteLine($"   SetCulture(de) -> {localizer.SetCulture(new CultureInfo("de"))}, GREETING -> {localizer.GetValue("GREETING")}");
+			Console.WriteLine($"   SetCulture(de) -> {localizer.SetCulture(new CultureInfo("de"))}, GREETING -> {localizer.GetValue("GREETING")}; SetCulture(ja) -> {localizer.SetCulture(new CultureInfo("ja"))}, GREETING -> {localizer.GetValue("GREETING")}");
 
 			Console.WriteLine($"4. Prefixed lookup: Menu + openFile -> {localizer.GetValue("Menu", "openFile")}, fr -> {localizer.GetValue(new CultureInfo("fr"), "Menu", "openFile")}");
 

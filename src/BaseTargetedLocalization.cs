@@ -153,8 +153,9 @@ namespace MELDEMEX.Localization.Contracts
 				var oldResources = _currentResources;
 				var oldCulture = _currentCulture;
 
-				if (TryGetResources(culture, out _currentResources, out var resourcesCulture))
+				if (TryGetResources(culture, out var resources, out var resourcesCulture))
 				{
+					_currentResources = resources;
 					_currentCulture = resourcesCulture;
 					if (oldResources != null && oldCulture != null)
 					{

@@ -60,6 +60,19 @@ namespace MELDEMEX.Localization.Contracts.Tests
 		}
 
 		[Fact]
+		public void SetCulture_LanguageWithoutSet_KeepsCurrentSet()
+		{
+			var localization = new TargetedLocalization(new TestLogger(), new TestResourcesProvider("en", "de"));
+			var changes = 0;
+			localization.LanguageChanged += (sender, e) => changes++;
+
+			Assert.False(localization.SetCulture(new CultureInfo("ja")));
+			Assert.Equal(0, changes);
+			Assert.Equal("en", localization.CurrentCulture.Name);
+			Assert.Equal("Hello", localization.GetValue("GREETING"));
+		}
+
+		[Fact]
 		public void OtherLanguageSets_ComeFromCacheUntilIdleLifetimeEnds()
 		{
 			var provider = new TestResourcesProvider("en", "de");
