@@ -1,3 +1,5 @@
+using System.Globalization;
+
 using MELDEMEX.Localization.Contracts.Helpers;
 
 using Xunit;
@@ -13,6 +15,21 @@ namespace MELDEMEX.Localization.Contracts.Tests
 		public void Normalize_SplitsWordsAndNumbersAndCollapsesSeparators(string key, string expected)
 		{
 			Assert.Equal(expected, LocalizationKeyHelper.Normalize(key));
+		}
+
+		[Fact]
+		public void Normalize_TurkishThreadCulture_KeepsLatinI()
+		{
+			var culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("tr-TR");
+			try
+			{
+				Assert.Equal("OPEN_FILE", LocalizationKeyHelper.Normalize("openFile"));
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
+			}
 		}
 
 		[Fact]

@@ -31,7 +31,7 @@ namespace MELDEMEX.Localization.Contracts.Helpers
 		/// <returns>The key.</returns>
 		public static string Normalize(string key)
 		{
-			var result = _camelCaseNormalizeRegex.Replace(key, "_$1").ToUpper();
+			var result = _camelCaseNormalizeRegex.Replace(key, "_$1").ToUpperInvariant();
 			result = _specialSymbolNormalizeRegex.Replace(result, "_").Trim('_');
 
 			return result;
