@@ -146,7 +146,7 @@ namespace MELDEMEX.Localization.Contracts
 			// never reads _currentCulture while it is still null during construction.
 			if (culture != null
 				&& (_currentResources == null
-					|| _currentCulture.TwoLetterISOLanguageName != culture!.TwoLetterISOLanguageName))
+					|| _currentCulture.TwoLetterISOLanguageName != culture.TwoLetterISOLanguageName))
 			{
 				// The outgoing culture and set are kept so they can be put into the cache once the
 				// new set is in place.
