@@ -82,8 +82,8 @@ namespace MELDEMEX.Localization.Contracts
 			// With no culture given, English is tried first. If no English set can be obtained,
 			// the first culture the provider lists is used, and Cultures.First throws when that
 			// list is empty; failure of both attempts ends in the exception below.
-			var cultureOrFirst = currentCulture ?? new CultureInfo("en");
-			if (!SetCultureInternal(cultureOrFirst)
+			var cultureOrEnglish = currentCulture ?? new CultureInfo("en");
+			if (!SetCultureInternal(cultureOrEnglish)
 				&& !SetCultureInternal(Cultures.First()))
 			{
 				throw new InvalidOperationException("failed define default localization");
